@@ -1,8 +1,6 @@
-using Library.BaseTreeList;
 using System;
 using DevExpress.XtraTreeList;
 using System.Windows.Forms;
-using PELDEBEX.Client.Framework.LocalData;
 using PELDEBEX.Client.Framework.DragDrop;
 
 namespace PELDEBEX.Client.DragDrop

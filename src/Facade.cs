@@ -12,7 +12,6 @@ using PELDEBEX.Client.Framework.Main.BusinessPanel.DragItems;
 using PELDEBEX.Client.Framework.Windows.DragItems;
 using PELDEBEX.Library.BaseTreeList;
 using PELDEBEX.Client.Framework.DragDrop;
-using PELDEBEX.Client.Framework.BaseTreeList;
 using PELDEBEX.Library.ClientLibrary;
 using PELDEBEX.Library.WindowsAPI;
 using PELDEBEX.Utils.Common;
@@ -261,7 +260,7 @@ namespace PELDEBEX.Client.DragDrop
                     if ((effects & DragDropEffects.Move) > 0) return DragDropEffects.Move;
                 }
 
-                if (keyState == DragDropKeyState.None || (keyState & DragDropKeyState.ControlKey) > 0)
+                if (keyState == DragDropKeyState.None || (keyState & DragDropKeyState.CtrlKey) > 0)
                 {
                     if ((effects & DragDropEffects.Copy) > 0) return DragDropEffects.Copy;
                 }
