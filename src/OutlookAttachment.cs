@@ -59,12 +59,11 @@ namespace PELDEBEX.Client.DragDrop
         /// </summary>
         public OutlookAttachment(IDataObject Data)
         {
-            format = DataFormats.GetFormat(GroupIdentifier);
+            format = DataFormats.GetFormat("FileContents");
 
-            // The default save folder is the Content.Outlook subfolder of the internet cache; it
-            // has no trailing separator, so the path built in getFile joins it to the name without
-            // a backslash.
-            _attachments_path = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + "\\Content.Outlook";
+            // The default save folder is the Content.Outlook subfolder of the internet cache; the
+            // setter adds the trailing separator that getFile joins the name to.
+            AttachmentDirectory = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + "\\Content.Outlook";
 
             // store hte dataobject for transfer
             this.DropData = Data;
@@ -141,7 +140,7 @@ namespace PELDEBEX.Client.DragDrop
         /// </summary>
         public MemoryStream getStream(int Index)
         {
-            // Only index 0 returns content, from the descriptor format's data; any other index
+            // Only index 0 returns content, from the FileContents format's data; any other index
             // gives null, so saving more than one attachment fails when ToArray is called.
             if (Index == 0)
                 return (MemoryStream)DropData.GetData(format.Name);
