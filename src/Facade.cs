@@ -461,7 +461,7 @@ namespace PELDEBEX.Client.DragDrop
                 else
                 {
                     type = Config.ItemName.Invoice?.ToLower();
-                    types = Config.ItemName.Invoice?.ToLower();
+                    types = Config.ItemName.InvoicePlural?.ToLower();
                 }
                 return data.ListViews.Count != 1
                            ? PELDEBEX.Client.Language.LanguageService.GetString("{0} {1} linked", data.ListViews.Count, types)

@@ -29,7 +29,7 @@ namespace PELDEBEX.Client.DragDrop
 			// same control instance.
 			controlHashcode_ = control.GetHashCode();
             // A null type gives a null ObjectType, which equals only another null.
-            objectType_ = type == null ? null : type.ToString();
+            objectType_ = type == null ? null : type.FullName;
 			dragDropAction_ = dragDropAction;
 		}
 
