@@ -248,8 +248,8 @@ namespace PELDEBEX.Client.DragDrop
             if (action == null)
                 return DragDropEffects.None;
             object obj = GetDataObject(action.ObjectType, dataObj);
-            DragDropEffects effects = action.DropEffect(obj, param);
-            // The delegate's effects must overlap the allowed effects. With no modifier keys the
+            DragDropEffects effects = action.DropEffect(obj, param) & allowedEffect;
+            // Only the delegate's effects that the source allows count. With no modifier keys the
             // preference is Move, then Copy, then Link; Alt favours Move and Ctrl favours Copy.
             // For example, effects Copy|Link with Ctrl pressed gives Copy, and with only Shift
             // pressed gives Link.

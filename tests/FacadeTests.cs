@@ -124,6 +124,7 @@ namespace PELDEBEX.Client.DragDrop.Tests
             Assert.Equal(DragDropEffects.Link, Facade.GetDropEffect(any, Drag(data, DragDropKeyState.ShiftKey), null));
             Assert.Equal(DragDropEffects.Copy, Facade.GetDropEffect(copyOrLink, Drag(data), null));
             Assert.Equal(DragDropEffects.Link, Facade.GetDropEffect(copyOrLink, Drag(data, DragDropKeyState.AltKey), null));
+            Assert.Equal(DragDropEffects.Copy, Facade.GetDropEffect(any, Drag(data, allowed: DragDropEffects.Copy), null));
             Assert.Equal(DragDropEffects.None, Facade.GetDropEffect(copyOrLink, Drag(data, allowed: DragDropEffects.Move), null));
             Assert.Equal(DragDropEffects.None, Facade.GetDropEffect(new Control(), Drag(data), null));
         }
