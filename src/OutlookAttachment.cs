@@ -365,7 +365,7 @@ namespace PELDEBEX.Client.DragDrop
                     if (fn[i] == 0)
                         break;
                 }
-                this.FileName = Encoding.ASCII.GetString(fn, 0, i);
+                this.FileName = Encoding.Default.GetString(fn, 0, i);
                 // Four more bytes are skipped so the reader ends exactly at the start of the next
                 // descriptor.
                 Read.ReadInt32();

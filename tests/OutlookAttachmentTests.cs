@@ -13,8 +13,8 @@ namespace PELDEBEX.Client.DragDrop.Tests
         private static readonly byte[] Content = Encoding.ASCII.GetBytes("attachment body");
 
         /// <summary>
-        /// A drag from a mail program: a FileGroupDescriptor of fixed-size ANSI entries, and the
-        /// first attachment's FileContents.
+        /// A drag from a mail program: a FileGroupDescriptor of fixed-size entries in the system
+        /// code page, and the first attachment's FileContents.
         /// </summary>
         internal static DataObject MailDrag(params string[] names)
         {
@@ -25,7 +25,7 @@ namespace PELDEBEX.Client.DragDrop.Tests
             {
                 writer.Write(new byte[72]);
                 var fileName = new byte[260];
-                Encoding.ASCII.GetBytes(name).CopyTo(fileName, 0);
+                Encoding.Default.GetBytes(name).CopyTo(fileName, 0);
                 writer.Write(fileName);
             }
             descriptor.Position = 0;
@@ -51,6 +51,7 @@ namespace PELDEBEX.Client.DragDrop.Tests
             Assert.Equal(new[] { "report.pdf", "photo.jpg", "notes.txt" }, attachment.getNames());
             Assert.Equal(1, attachment.IndexOf("photo.jpg"));
             Assert.Equal(-1, attachment.IndexOf("missing.txt"));
+            Assert.Equal(new[] { "caf\u00e9.txt" }, new OutlookAttachment(MailDrag("caf\u00e9.txt")).getNames());
         }
 
         [Fact]
