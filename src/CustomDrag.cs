@@ -259,6 +259,7 @@ namespace PELDEBEX.Client.DragDrop
             g.DrawString(text, font, Brushes.Black, layoutRect, strFmt);
 
             strFmt.Dispose();
+            font.Dispose();
             // Each side is clamped to 256 pixels, the largest image list size used here; a larger
             // composite is scaled down when it is added.
             ils.ImageSize = new Size(((int)size_all.Width > 256) ? 256 : (int)size_all.Width, ((int)size_all.Height > 256) ? 256 : (int)size_all.Height);
