@@ -379,7 +379,7 @@ namespace PELDEBEX.Client.DragDrop
                 var data = (DragItem<Framework.Scan.LogPanel.EventArgs.NewScanEventArgs>)dataObj.GetData(action.ObjectType);
                 return data.ListViews.Count != 1
                            ? PELDEBEX.Client.Language.LanguageService.GetString("{0} {1} linked", data.ListViews.Count, PELDEBEX.Client.Language.LanguageService.GetString("scans"))
-                           : PELDEBEX.Client.Language.LanguageService.GetString("{0} {1} linked", PELDEBEX.Client.Language.LanguageService.GetString("Scan"), data.ListViews[0].Scan.FileName.FormatSubject(TimeSpan.FromSeconds(data.ListViews[0].Scan.FileSize)));
+                           : PELDEBEX.Client.Language.LanguageService.GetString("{0} {1} linked", PELDEBEX.Client.Language.LanguageService.GetString("Scan"), data.ListViews[0].Scan.FileName.FormatSubject(data.ListViews[0].Scan.FileSize));
             }
             if (action.ObjectType == typeof(DragItem<ServerCluster.Module.PhoneListView>))
             {

@@ -248,7 +248,7 @@ namespace PELDEBEX.Client.DragDrop.Tests
             Assert.Equal("Attachment report.pdf linked", PasteText(typeof(OutlookAttachmentDragItem), OutlookAttachmentTests.MailDrag("report.pdf")));
             Assert.Equal("Document plan.pdf (3 KB) - on - Acme linked", PasteText(Items(new DepotItem { FullPath = "plan.pdf", Document = new Document { Size = 3072 }, EntityName = "Acme" })));
             Assert.Equal("Email Hello (2 MB) linked", PasteText(Items(new NewEmailEventArgs { Email = new Email { Subject = "Hello", Size = 2 * 1024 * 1024 } })));
-            Assert.Equal("Scan call.wav (1:05) linked", PasteText(Items(new NewScanEventArgs { Scan = new Scan { FileName = "call.wav", FileSize = 65 } })));
+            Assert.Equal("Scan scan.pdf (64 KB) linked", PasteText(Items(new NewScanEventArgs { Scan = new Scan { FileName = "scan.pdf", FileSize = 65536 } })));
             Assert.Equal("Phone 111 linked", PasteText(Items(new PhoneListView { Direction = ItemDirection.Inbox, CallerNumber = "111", CalleeNumber = "222" })));
             Assert.Equal("Phone 222 linked", PasteText(Items(new PhoneListView { Direction = ItemDirection.Outbox, CallerNumber = "111", CalleeNumber = "222" })));
             Assert.Equal("Calendar item Meeting linked", PasteText(Items(new NewCalendarEventArgs { Calendar = new PELDEBEX.ServerCluster.Object.Calendar { Subject = "Meeting" } })));

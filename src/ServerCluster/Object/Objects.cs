@@ -31,7 +31,7 @@ namespace PELDEBEX.ServerCluster.Object
         public string FileName { get; set; }
 
         /// <summary>
-        /// Length of the recording in seconds.
+        /// Size in bytes.
         /// </summary>
         public int FileSize { get; set; }
     }
