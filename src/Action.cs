@@ -1,6 +1,3 @@
-using System;
-using DevExpress.XtraTreeList;
-using System.Windows.Forms;
 using PELDEBEX.Client.Framework.DragDrop;
 
 namespace PELDEBEX.Client.DragDrop

@@ -1,5 +1,3 @@
-using System;
-
 namespace PELDEBEX.Client.DragDrop
 {
 	public class Enum

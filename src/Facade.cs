@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.Nodes;
 using PELDEBEX.Client.Framework;
@@ -13,7 +12,6 @@ using PELDEBEX.Client.Framework.Windows.DragItems;
 using PELDEBEX.Library.BaseTreeList;
 using PELDEBEX.Client.Framework.DragDrop;
 using PELDEBEX.Library.ClientLibrary;
-using PELDEBEX.Library.WindowsAPI;
 using PELDEBEX.Utils.Common;
 using Clipboard = System.Windows.Forms.Clipboard;
 
