@@ -390,7 +390,7 @@ namespace PELDEBEX.Client.DragDrop
 
                 FileNames = new string[itemCount];
 
-                for (int i = 0; i < (long)itemCount; i++)
+                for (int i = 0; i < itemCount; i++)
                 {
                     fileDescriptors[i] = new FileDescriptor(Read);
                     FileNames[i] = fileDescriptors[i].FileName;
