@@ -89,7 +89,7 @@ namespace PELDEBEX.Client.DragDrop
                 // A tree-list node's clipboard format embeds the args type name after a '+'; this
                 // rewrites it to "<prefix>+TreeListNode" so the node branch below can resolve the
                 // concrete args type instead. Formats without that marker pass through unchanged.
-                if (objectFormats[index].Contains("+" + typeof(PELDEBEX.Library.BaseTreeList.BaseTreeListArgs).FullName) && objectFormats[index].Contains("+"))
+                if (objectFormats[index].Contains("+" + typeof(PELDEBEX.Library.BaseTreeList.BaseTreeListArgs).FullName))
                 {
                     objectFormats[index] = objectFormats[index].Replace("+" + typeof(PELDEBEX.Library.BaseTreeList.BaseTreeListArgs).FullName, "+");
                     objectFormats[index] = objectFormats[index].Substring(0, objectFormats[index].IndexOf("+", StringComparison.Ordinal));
