@@ -234,7 +234,7 @@ namespace PELDEBEX.Client.DragDrop
             Bitmap bmp = new System.Drawing.Bitmap(1, 1);
 
             Graphics g = Graphics.FromImage(bmp);
-            SizeF imgsize = g.MeasureString(text, font);
+            SizeF textSize = g.MeasureString(text, font);
 
             g.Dispose();
             bmp.Dispose();
@@ -242,7 +242,7 @@ namespace PELDEBEX.Client.DragDrop
             SizeF size_all;
             // The width adds 18 pixels to the icon and text widths, and the text starts 16 pixels
             // after the icon. The height is the larger of the icon and text heights.
-            size_all = new SizeF(imgsize.Width + icon.Width + 18, (imgsize.Height > icon.Height) ? imgsize.Height : icon.Height);
+            size_all = new SizeF(textSize.Width + icon.Width + 18, (textSize.Height > icon.Height) ? textSize.Height : icon.Height);
 
             Bitmap imgAll = new System.Drawing.Bitmap((int)size_all.Width, (int)size_all.Height);
 
@@ -252,7 +252,7 @@ namespace PELDEBEX.Client.DragDrop
 
             StringFormat strFmt = new StringFormat(StringFormatFlags.LineLimit);
             strFmt.Alignment = StringAlignment.Near;
-            RectangleF layoutRect = new RectangleF(icon.Width + 16, 2, imgsize.Width, imgsize.Height);
+            RectangleF layoutRect = new RectangleF(icon.Width + 16, 2, textSize.Width, textSize.Height);
 
             g.FillRectangle(Brushes.White, layoutRect);
             g.DrawString(text, font, Brushes.Black, layoutRect, strFmt);

@@ -104,13 +104,13 @@ namespace PELDEBEX.Client.DragDrop
 
             using (Bitmap bmp = new Bitmap(1, 1)) {
                 using (var g = Graphics.FromImage(bmp)) {
-                    SizeF img2 = g.MeasureString(text, font);
-                    int x2 = (int)Math.Ceiling(img2.Width) + 8;
+                    SizeF textSize = g.MeasureString(text, font);
+                    int textWidth = (int)Math.Ceiling(textSize.Width) + 8;
 
                     Size iconSize = (icon == null) ? new Size(0, 0) : icon.Size;
                     Size cursorSize = cursor.Size;
 
-                    int w = (iconSize.Width + x2 > (mouse.X - bounds.X)+cursorSize.Width) ? iconSize.Width + x2 : (mouse.X - bounds.X) + cursorSize.Width;
+                    int w = (iconSize.Width + textWidth > (mouse.X - bounds.X)+cursorSize.Width) ? iconSize.Width + textWidth : (mouse.X - bounds.X) + cursorSize.Width;
                     int h = (bounds.Height > (mouse.Y - bounds.Y + cursorSize.Height)) ? bounds.Height : (mouse.Y - bounds.Y + cursorSize.Height);
 
                     // l and r are twice the distances from the mouse to the left edge and to the
@@ -139,7 +139,7 @@ namespace PELDEBEX.Client.DragDrop
                                 g2.DrawImage(icon, csrX, csrY);
 
                             g2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-                            g2.DrawString(text, font, Brushes.Black, csrX + iconSize.Width, csrY + (bounds.Height - img2.Height) / 2);
+                            g2.DrawString(text, font, Brushes.Black, csrX + iconSize.Width, csrY + (bounds.Height - textSize.Height) / 2);
                             // The standard cursor is drawn with its top-left corner at the image
                             // centre, which is where the hotspot falls.
                             cursor.Draw(g2, new Rectangle(new Point(pdImgW / 2, pdImgH / 2), cursorSize));
