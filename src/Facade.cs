@@ -251,7 +251,7 @@ namespace PELDEBEX.Client.DragDrop
             // preference is Move, then Copy, then Link; Alt favours Move and Ctrl favours Copy.
             // For example, effects Copy|Link with Ctrl pressed gives Copy, and with only Shift
             // pressed gives Link.
-            if ((effects & allowedEffect) > 0)
+            if (effects > 0)
             {
                 if (keyState == DragDropKeyState.None || (keyState & DragDropKeyState.AltKey) > 0)
                 {
